@@ -15,6 +15,7 @@ using System.Threading;
 using System.Windows.Forms;
 using Vlc.DotNet.Core;
 using Vlc.DotNet.Forms;
+using Stream = Clitch.Twitch.Stream;
 
 namespace Clitch.Forms {
   public partial class PlayerForm : Form {

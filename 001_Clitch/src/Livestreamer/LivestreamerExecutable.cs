@@ -161,6 +161,11 @@ namespace Clitch.Livestreamer
 
     internal class StreamOfflineException : Exception
     {
+        public StreamOfflineException()
+        {
+
+        }
+
         public StreamOfflineException(string message) : base(message)
         {
 

@@ -1,0 +1,30 @@
+using System.IO;
+using System.Windows.Forms;
+
+namespace Clitch.Updater
+{
+    public static class Updater
+    {
+        /// <summary>
+        /// The Updater is expected next to the application's executable. It runs from a copy in the
+        /// temporary folder, so that the update can replace the original.
+        /// </summary>
+        public static readonly string EXECUTABLE_PATH = Path.Combine(Application.StartupPath, "Updater.exe");
+        public static readonly string TEMP_EXECUTABLE_PATH = Path.Combine(Path.GetTempPath(), "Updater.exe");
+
+        public static UpdaterExecutable GetTempExecutable()
+        {
+            // The Updater's configuration file is copied with it.
+            foreach (string file in Directory.GetFiles(Application.StartupPath, "Updater.exe*"))
+            {
+                File.Copy(file, Path.Combine(Path.GetTempPath(), Path.GetFileName(file)), true);
+            }
+            return new UpdaterExecutable(TEMP_EXECUTABLE_PATH);
+        }
+
+        public static void DeleteTempExecutable()
+        {
+            File.Delete(TEMP_EXECUTABLE_PATH);
+        }
+    }
+}
