@@ -279,9 +279,9 @@ namespace Updater
                 ApplicationFolder = ".";
             }
 
-            if (!ApplicationFolder.EndsWith("\\"))
+            if (!ApplicationFolder.EndsWith(Path.DirectorySeparatorChar.ToString()))
             {
-                ApplicationFolder = ApplicationFolder + "\\";
+                ApplicationFolder = ApplicationFolder + Path.DirectorySeparatorChar;
             }
 
             // Ignore `Updater.exe` even if it is not specified

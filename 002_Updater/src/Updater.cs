@@ -88,9 +88,9 @@ namespace Updater
             {
                 foreach (var FilePath in Directory.GetFiles(directory))
                 {
-                    string RelativeFilePath = FilePath.Replace(UpdateDirectory, "").ToLower();
+                    string RelativeFilePath = FilePath.Replace(UpdateDirectory, "");
 
-                    if (IgnoredPaths.Contains(RelativeFilePath))
+                    if (IgnoredPaths.Contains(RelativeFilePath.ToLower()))
                     {
                         continue;
                     }
@@ -115,7 +115,7 @@ namespace Updater
 
         public int CompareFileLists()
         {
-            Dictionary<string, RemoteFile> RemoteFiles = new Dictionary<string, RemoteFile>();
+            Dictionary<string, RemoteFile> RemoteFiles = new Dictionary<string, RemoteFile>(StringComparer.OrdinalIgnoreCase);
             foreach (var File in RemoteInfo.Files)
             {
                 RemoteFiles[File.Name.ToLower()] = File;
@@ -149,6 +149,12 @@ namespace Updater
 
             foreach (var File in RemoteFiles)
             {
+                // Ignored paths are left alone, even where the list names them.
+                if (IgnoredPaths.Any(IgnoredPath => File.Key == IgnoredPath || File.Key.StartsWith(IgnoredPath + Path.DirectorySeparatorChar)))
+                {
+                    continue;
+                }
+
                 // File exists remotely, but not locally.
                 // File has to be updated.
                 FilesToUpdate[File.Value.Name] = File.Value.DownloadPath;

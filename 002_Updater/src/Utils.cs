@@ -50,7 +50,7 @@ namespace Updater
 
         public static void DownloadFile(string address, string path)
         {
-            if (path.Contains("\\"))
+            if (path.Contains(Path.DirectorySeparatorChar.ToString()))
             {
                 Directory.CreateDirectory(Path.GetDirectoryName(path));
             }
