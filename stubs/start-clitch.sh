@@ -1,7 +1,8 @@
 #!/usr/bin/env bash
 # Starts Clitch (built by `dotnet build Clitch.slnx`) with its stand-ins: the Twitch API stand-in
 # on 127.0.0.1:8090 (TwitchApiUri in Clitch.exe.config points at it) and the Livestreamer
-# stand-in in the Livestreamer folder beside Clitch.exe. Needs an X display (Xvfb here).
+# stand-in in the Livestreamer folder beside Clitch.exe; the Windows API stand-in (stubs/winapi/bin)
+# on LD_LIBRARY_PATH, which the Updater started by Clitch inherits. Needs an X display (Xvfb here).
 set -eu
 stubs=$(cd "$(dirname "$0")" && pwd)
 out=${CLITCH_DIR:-$stubs/../001_Clitch/bin/Debug/net48}
@@ -12,4 +13,4 @@ sed -i "s#<value>https\?://[^<]*/</value>#<value>$api</value>#" "$out/Clitch.exe
 mkdir -p "$out/Livestreamer"
 cp "$stubs/livestreamer/livestreamer.exe" "$out/Livestreamer/"
 cd "$out"
-CLITCH_TWITCH_API=$api MONO_IOMAP=all LD_LIBRARY_PATH="$PWD" mono Clitch.exe "$@"
+CLITCH_TWITCH_API=$api MONO_IOMAP=all LD_LIBRARY_PATH="$stubs/winapi/bin" mono Clitch.exe "$@"
