@@ -9,8 +9,7 @@ namespace Clitch.Updater
         /// The Updater is expected next to the application's executable. It runs from a copy in the
         /// temporary folder, so that the update can replace the original.
         /// </summary>
-        public static readonly string EXECUTABLE_PATH = Path.Combine(Application.StartupPath, "Updater.exe");
-        public static readonly string TEMP_EXECUTABLE_PATH = Path.Combine(Path.GetTempPath(), "Updater.exe");
+        private static readonly string TEMP_EXECUTABLE_PATH = Path.Combine(Path.GetTempPath(), "Updater.exe");
 
         public static UpdaterExecutable GetTempExecutable()
         {
@@ -24,7 +23,10 @@ namespace Clitch.Updater
 
         public static void DeleteTempExecutable()
         {
-            File.Delete(TEMP_EXECUTABLE_PATH);
+            foreach (string file in Directory.GetFiles(Path.GetTempPath(), "Updater.exe*"))
+            {
+                File.Delete(file);
+            }
         }
     }
 }
