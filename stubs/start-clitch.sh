@@ -13,4 +13,4 @@ sed -i "s#<value>https\?://[^<]*/</value>#<value>$api</value>#" "$out/Clitch.exe
 mkdir -p "$out/Livestreamer"
 cp "$stubs/livestreamer/livestreamer.exe" "$out/Livestreamer/"
 cd "$out"
-CLITCH_TWITCH_API=$api MONO_IOMAP=all LD_LIBRARY_PATH="$stubs/winapi/bin" mono Clitch.exe "$@"
+FONTCONFIG_FILE="$stubs/fonts/fonts.conf" CLITCH_TWITCH_API=$api MONO_IOMAP=all LD_LIBRARY_PATH="$stubs/winapi/bin" mono Clitch.exe "$@"
