@@ -18,11 +18,13 @@ namespace Clitch.Tests
             Write(this.Installation, "changed.txt", "old");
             Write(this.Installation, "gone.txt", "gone");
             Write(this.Installation, Path.Combine("Ignored", "mine.txt"), "mine");
+            Write(this.Installation, Path.Combine("Data", "kept.txt"), "kept");
             Write(this.Release, "same.txt", "same");
             Write(this.Release, "changed.txt", "new");
             Write(this.Release, "added.txt", "added");
             Write(this.Release, Path.Combine("Sub", "new.txt"), "sub");
             Write(this.Release, Path.Combine("Ignored", "mine.txt"), "theirs");
+            Write(this.Release, Path.Combine("Data", "kept.txt"), "kept");
         }
 
         public void Dispose()
@@ -49,6 +51,7 @@ namespace Clitch.Tests
             Assert.Equal("added", Read("added.txt"));
             Assert.Equal("sub", Read(Path.Combine("Sub", "new.txt")));
             Assert.Equal("mine", Read(Path.Combine("Ignored", "mine.txt")));
+            Assert.Equal("kept", Read(Path.Combine("Data", "kept.txt")));
             Assert.False(File.Exists(Path.Combine(this.Installation, "gone.txt")));
             Assert.False(Directory.Exists(Path.Combine(this.Installation, "_backup")));
         }
