@@ -37,6 +37,10 @@ namespace Updater
             NumberLabel.Text = Program.ApplicationInfo.ProductVersion;
             Icon = Icon.ExtractAssociatedIcon(Program.ApplicationExecutable);
 
+            // The update thread's BeginInvoke calls need the window handle, which Application.Run
+            // would otherwise create only after the thread has started.
+            CreateHandle();
+
             UpdateThread = new System.Threading.Thread(PerformUpdate);
             UpdateThread.Start();
         }
@@ -285,9 +289,10 @@ namespace Updater
             }
 
             // Ignore `Updater.exe` even if it is not specified
-            if (Application.ExecutablePath.ToLower().StartsWith(Path.GetFullPath(ApplicationFolder)))
+            string FullApplicationFolder = Path.GetFullPath(ApplicationFolder).ToLower();
+            if (Application.ExecutablePath.ToLower().StartsWith(FullApplicationFolder))
             {
-                IgnoredPaths.Add(Application.ExecutablePath.Substring(ApplicationFolder.Length).ToLower());
+                IgnoredPaths.Add(Application.ExecutablePath.Substring(FullApplicationFolder.Length).ToLower());
             }
 
 

@@ -66,7 +66,8 @@ namespace Updater
         public Version RetrieveVersionInfo()
         {
             XmlSerializer Serializer = new XmlSerializer(typeof(VersionInfo));
-            using (TextReader Read = new StringReader(new WebClient().DownloadString(FileListUri)))
+            using (WebClient Client = new WebClient())
+            using (TextReader Read = new StringReader(Client.DownloadString(FileListUri)))
             {
                 RemoteInfo = (VersionInfo)Serializer.Deserialize(Read);
             }
@@ -179,6 +180,8 @@ namespace Updater
 
         public void RestoreBackup()
         {
+            // The backup is kept when a file could not be restored from it.
+            bool Restored = true;
             foreach (var RelativeFilePath in LocalFiles.Keys)
             {
                 var OriginalPath = Path.Combine(UpdateDirectory, RelativeFilePath);
@@ -189,10 +192,16 @@ namespace Updater
                     Directory.CreateDirectory(Path.GetDirectoryName(OriginalPath));
                     File.Copy(BackupPath, OriginalPath, true);
                 }
-                catch { }
+                catch
+                {
+                    Restored = false;
+                }
             }
 
-            DeleteBackupDirectory();
+            if (Restored)
+            {
+                DeleteBackupDirectory();
+            }
         }
 
         private string GetPathInUpdateDirectory(string relativePath)

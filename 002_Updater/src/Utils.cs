@@ -40,8 +40,9 @@ namespace Updater
                     // An executable running with administrative privileges and
                     // Updater.exe running without Administrator would throw:
                     // ""Access is denied" (from System.ComponentModel namespace)"
-                    // no matter what arguments Process.MainModule carries
-                    return false;
+                    // no matter what arguments Process.MainModule carries,
+                    // so the remaining processes are checked
+                    continue;
                 }
             }
 

@@ -62,19 +62,53 @@ namespace Clitch.Tests
             using (StandIn server = new StandIn(Path.Combine("update-server", "serve.py"), this.Release, "2.1.0"))
             {
                 File.Delete(Path.Combine(this.Release, "changed.txt"));
-                UpdateEngine updater = this.Engine(server);
-                updater.RetrieveVersionInfo();
-                updater.BuildLocalFileHashes();
-                updater.CompareFileLists();
-                updater.CreateBackup();
+                this.FailedUpdate(server).RestoreBackup();
 
-                Assert.Throws<WebException>(() => updater.PerformUpdate());
+                Assert.Equal("old", Read("changed.txt"));
+                Assert.Equal("gone", Read("gone.txt"));
+                Assert.False(Directory.Exists(Path.Combine(this.Installation, "_backup")));
+
+                // A file that cannot be restored, here as a file stands in place of its folder,
+                // keeps the backup.
+                UpdateEngine updater = this.FailedUpdate(server);
+                Directory.Delete(Path.Combine(this.Installation, "Data"), true);
+                File.WriteAllText(Path.Combine(this.Installation, "Data"), "in the way");
                 updater.RestoreBackup();
             }
 
             Assert.Equal("old", Read("changed.txt"));
-            Assert.Equal("gone", Read("gone.txt"));
-            Assert.False(Directory.Exists(Path.Combine(this.Installation, "_backup")));
+            Assert.Equal("kept", Read(Path.Combine("_backup", "Data", "kept.txt")));
+        }
+
+        [Fact]
+        public void TheUpdaterStartedInTheInstallationLeavesItselfAlone()
+        {
+            string output = AppDomain.CurrentDomain.BaseDirectory;
+            foreach (string name in new[] { "Updater.exe", "Updater.exe.config", "Clitch.exe" })
+            {
+                File.Copy(Path.Combine(output, name), Path.Combine(this.Installation, name));
+                File.Copy(Path.Combine(output, name), Path.Combine(this.Release, name));
+            }
+            File.AppendAllText(Path.Combine(this.Release, "Updater.exe"), "newer");
+
+            using (StandIn server = new StandIn(Path.Combine("update-server", "serve.py"), this.Release, "2.1.0"))
+            {
+                // Started in its folder, with the application named by a relative path.
+                ProcessStartInfo info = new ProcessStartInfo(Path.Combine(this.Installation, "Updater.exe"), string.Format("-u {0} -e Clitch.exe -q", new Uri(server.Address, "files.xml")));
+                info.WorkingDirectory = this.Installation;
+                info.UseShellExecute = false;
+                info.RedirectStandardOutput = true;
+                info.EnvironmentVariables["LD_LIBRARY_PATH"] = Path.Combine(StandIn.STUBS, "winapi", "bin");
+                using (Process updater = Process.Start(info))
+                {
+                    Assert.Equal("2.1.0", updater.StandardOutput.ReadLine());
+                    updater.WaitForExit();
+                    Assert.Equal(0, updater.ExitCode);
+                }
+            }
+
+            Assert.Equal("new", Read("changed.txt"));
+            Assert.Equal(File.ReadAllBytes(Path.Combine(output, "Updater.exe")), File.ReadAllBytes(Path.Combine(this.Installation, "Updater.exe")));
         }
 
         [Fact]
@@ -125,6 +159,21 @@ namespace Clitch.Tests
             {
                 return probe.StandardOutput.ReadLine();
             }
+        }
+
+        /// <summary>
+        /// Runs an update whose download fails, up to the restore of its backup.
+        /// </summary>
+        private UpdateEngine FailedUpdate(StandIn server)
+        {
+            UpdateEngine updater = this.Engine(server);
+            updater.RetrieveVersionInfo();
+            updater.BuildLocalFileHashes();
+            updater.CompareFileLists();
+            updater.CreateBackup();
+
+            Assert.Throws<WebException>(() => updater.PerformUpdate());
+            return updater;
         }
 
         private UpdateEngine Engine(StandIn server)
