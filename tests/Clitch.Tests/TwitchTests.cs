@@ -78,6 +78,8 @@ namespace Clitch.Tests
             Assert.Equal(new[] { "moonlitmage", "cavediver" }, providers[1].GetStreams(5, 1).Select(s => s.ChannelInfo.Name));
             Assert.Equal(new[] { "tracktitan", "driftqueen" }, providers[2].GetStreams(5, 0).Select(s => s.ChannelInfo.Name));
             Assert.Empty(new SearchStreamProvider("nothing like it").GetStreams(5, 0));
+            // A game whose name holds an ampersand is asked for by its whole name.
+            Assert.Equal(new[] { "gridmaster" }, new GameStreamProvider(GameApi.GetAll(5, 0).GameEntries.Last()).GetStreams(5, 0).Select(s => s.ChannelInfo.Name));
         }
 
         [Fact]

@@ -36,12 +36,12 @@ namespace Clitch.Twitch
 
         public static StreamApi GetForGame(string game, uint limit, uint offset)
         {
-            return JsonConvert.DeserializeObject<StreamApi>(Utils.Utils.DownloadEncodedString(new Uri(string.Format(STREAM_API_GAME_URL, game, limit, offset))));
+            return JsonConvert.DeserializeObject<StreamApi>(Utils.Utils.DownloadEncodedString(new Uri(string.Format(STREAM_API_GAME_URL, Uri.EscapeDataString(game), limit, offset))));
         }
 
         public static StreamApi GetForSearchQuery(string query, uint limit, uint offset)
         {
-            return JsonConvert.DeserializeObject<StreamApi>(Utils.Utils.DownloadEncodedString(new Uri(string.Format(STREAM_API_SEARCH_URL, query, limit, offset))));
+            return JsonConvert.DeserializeObject<StreamApi>(Utils.Utils.DownloadEncodedString(new Uri(string.Format(STREAM_API_SEARCH_URL, Uri.EscapeDataString(query), limit, offset))));
         }
     }
 }
