@@ -1,7 +1,7 @@
 // Stand-in for VLC's .NET wrapper (Vlc.DotNet.Core / Vlc.DotNet.Forms), which is not served here:
 // only the members PlayerForm calls. VLC is a renderer, so this control draws no video and reports
 // no video track; Play opens the media address and reads it on a thread, raising Playing once data
-// arrives, and Pause toggles that reading.
+// has arrived for VLC's default network caching time, and Pause toggles that reading.
 using System;
 using System.IO;
 using System.Net;
@@ -21,6 +21,9 @@ namespace Vlc.DotNet.Forms
 
     public class VlcControl : Control
     {
+        /// <summary>VLC's default network caching: it buffers this long before it plays.</summary>
+        private static readonly TimeSpan NETWORK_CACHING = TimeSpan.FromMilliseconds(1000);
+
         private Thread ReadThread;
         private volatile bool Stopped;
         private volatile bool Paused;
@@ -71,6 +74,7 @@ namespace Vlc.DotNet.Forms
                 using (WebResponse response = WebRequest.Create(media).GetResponse())
                 using (Stream stream = response.GetResponseStream())
                 {
+                    DateTime playAt = DateTime.Now + NETWORK_CACHING;
                     while (!this.Stopped)
                     {
                         if (this.Paused)
@@ -80,7 +84,7 @@ namespace Vlc.DotNet.Forms
                         }
                         if (stream.Read(buffer, 0, buffer.Length) <= 0)
                             break;
-                        if (!started)
+                        if (!started && DateTime.Now >= playAt)
                         {
                             started = true;
                             if (this.Audio.Volume < 0)

@@ -55,7 +55,8 @@ namespace Clitch.Forms
             tabPage.Controls.Add(box);
 
             this.TabView.TabPages.Add(tabPage);
-            this.StreamTabs.Add(httpHost, tabPage);
+            lock (this.StreamTabs)
+                this.StreamTabs.Add(httpHost, tabPage);
 
             httpHost.DataReceived += HttpHost_DataReceived;
         }
@@ -64,15 +65,21 @@ namespace Clitch.Forms
         {
             // Throws KeyNotFoundException for a host that was never added.
             this.TabView.TabPages.Remove(this.StreamTabs[httpHost]);
-            this.StreamTabs.Remove(httpHost);
+            lock (this.StreamTabs)
+                this.StreamTabs.Remove(httpHost);
             httpHost.DataReceived -= HttpHost_DataReceived;
         }
 
         private void HttpHost_DataReceived(object sender, DataReceivedEventArgs e)
         {
             // The log box is the tab's first control, as added in AddHttpHost. This lookup runs on
-            // the calling background thread.
-            TextBox LogBox = this.StreamTabs[sender as LivestreamerHttpHost].Controls[0] as TextBox;
+            // the calling background thread, under the lock that adding and removing take; output
+            // of a host that was removed meanwhile is dropped.
+            TabPage tabPage;
+            lock (this.StreamTabs)
+                if (!this.StreamTabs.TryGetValue(sender as LivestreamerHttpHost, out tabPage))
+                    return;
+            TextBox LogBox = tabPage.Controls[0] as TextBox;
 
             // Output arrives on background threads, so appends are marshalled when needed. Each
             // line is prefixed with the local time.
@@ -86,8 +93,11 @@ namespace Clitch.Forms
 
         private void LivestreamerLogForm_FormClosing(object sender, FormClosingEventArgs e)
         {
-            // The close is cancelled and the form is hidden, so the single instance and its logs
-            // are kept for reuse.
+            // A close by the user is cancelled and the form is hidden, so the single instance and
+            // its logs are kept for reuse. Other closes, such as an application exit or a shutdown,
+            // go ahead.
+            if (e.CloseReason != CloseReason.UserClosing)
+                return;
             e.Cancel = true;
             this.Hide();
         }

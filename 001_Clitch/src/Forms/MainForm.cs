@@ -236,13 +236,17 @@ namespace Clitch.Forms
 
         private void StreamLoader_Finished(object sender, BackgroundTaskFinishedEventArgs<List<StreamPanel>> e)
         {
-            foreach (var stream in e.Result)
+            // Panels whose Name is already present are dropped, so streams repeated between
+            // batches do not appear twice.
+            foreach (var stream in e.Result.ToList())
             {
                 if (!StreamContainer.Controls.ContainsKey(stream.Name))
                 {
                     stream.Click += StreamPanel_Click;
                     stream.MouseEnter += StreamPanel_MouseEnter;
                 }
+                else
+                    e.Result.Remove(stream);
             }
 
             ShowStreams(e.Result);
@@ -293,26 +297,26 @@ namespace Clitch.Forms
         {
             // Focus moves only while the form has focus, so hovering never pulls focus from
             // another window. Focusing the container lets the mouse wheel scroll it.
-            if (Focused)
+            if (ContainsFocus)
                 (sender as Panel).Focus();
         }
 
         private void GamePanel_MouseEnter(object sender, EventArgs e)
         {
-            if (Focused)
+            if (ContainsFocus)
                 GameContainer.Focus();
         }
 
         private void StreamPanel_MouseEnter(object sender, EventArgs e)
         {
-            if (Focused)
+            if (ContainsFocus)
                 StreamContainer.Focus();
         }
 
         private void SettingsIcon_Click(object sender, EventArgs e)
         {
-            SettingsForm settings = new SettingsForm();
-            settings.ShowDialog();
+            using (SettingsForm settings = new SettingsForm())
+                settings.ShowDialog();
         }
 
         private void SearchIcon_Click(object sender, EventArgs e)

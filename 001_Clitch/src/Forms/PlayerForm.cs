@@ -170,8 +170,10 @@ namespace Clitch.Forms {
             MuteIcon.Image = Resources.Unmute;
           }
           // The slider only takes 0 to 100, so the mute sign is dropped here after being applied
-          // above.
+          // above. Its ValueChanged handler is detached meanwhile, as it would unmute and save.
+          VolumeSlider.ValueChanged -= VolumeSlider_ValueChanged;
           Player.Audio.Volume = VolumeSlider.Value = Math.Abs(Volume);
+          VolumeSlider.ValueChanged += VolumeSlider_ValueChanged;
           // Handles are null if only audio stream is playing (podcast).
           // If there is only an audio stream, do not install a mouse hook.
           if (Player.Video.Tracks.Count == 0) {
@@ -179,11 +181,16 @@ namespace Clitch.Forms {
           } else {
             uint ProcessId = 0, ThreadId = 0;
             IntPtr PlayerHandle = IntPtr.Zero;
-            while (PlayerHandle == IntPtr.Zero) PlayerHandle = GetPlayerWindowHandle();
-            while (ThreadId == 0) ThreadId = GetWindowThreadProcessId(PlayerHandle, out ProcessId);
+            // The window is looked for during two seconds at most, so one that never appears (or
+            // appears twice) does not hang the form; then no hook is installed and the overlay
+            // stays shown, as for an audio stream.
+            DateTime LookupEnd = DateTime.Now.AddSeconds(2);
+            while (PlayerHandle == IntPtr.Zero && DateTime.Now < LookupEnd) PlayerHandle = GetPlayerWindowHandle();
+            while (PlayerHandle != IntPtr.Zero && ThreadId == 0) ThreadId = GetWindowThreadProcessId(PlayerHandle, out ProcessId);
             // The hook is bound to the thread that owns the video output window, so it sees clicks
             // on the video surface, which this form's own mouse events do not.
-            PlayerMouseHook = new WindowsHook(HookType.WH_MOUSE, PlayerMouseHookCallback, IntPtr.Zero, ThreadId);
+            if (ThreadId != 0) PlayerMouseHook = new WindowsHook(HookType.WH_MOUSE, PlayerMouseHookCallback, IntPtr.Zero, ThreadId);
+            else PlayerOverlayVisible = true;
           }
         }));
       }));
