@@ -71,13 +71,14 @@ namespace Clitch.Controls
 
         private void GamePanel_Paint(object sender, PaintEventArgs e)
         {
-            // A new pen is created on every paint.
-            Pen p = new Pen(TwitchColors.MediumText, 1f);
-
-            // Top and bottom separator lines; Width - 1 and Height - 1 keep them inside the client
-            // area.
-            e.Graphics.DrawLine(p, 0, 0, this.Width - 1, 0);
-            e.Graphics.DrawLine(p, 0, this.Height - 1, this.Width - 1, this.Height - 1);
+            // A new pen is created on every paint, and released after it.
+            using (Pen p = new Pen(TwitchColors.MediumText, 1f))
+            {
+                // Top and bottom separator lines; Width - 1 and Height - 1 keep them inside the
+                // client area.
+                e.Graphics.DrawLine(p, 0, 0, this.Width - 1, 0);
+                e.Graphics.DrawLine(p, 0, this.Height - 1, this.Width - 1, this.Height - 1);
+            }
         }
 
         private void Control_Click(object sender, EventArgs e)

@@ -92,6 +92,7 @@ namespace Clitch.Livestreamer
             standardOutput.Close();
 
             process.WaitForExit();
+            process.Dispose();
 
             JObject json = JObject.Parse(output);
             // An "error" key in the output is surfaced as StreamOfflineException carrying its

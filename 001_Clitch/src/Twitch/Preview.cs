@@ -39,7 +39,8 @@ namespace Clitch.Twitch
         {
             get
             {
-                return Image.FromStream(new MemoryStream((new WebClient()).DownloadData(this.SmallUri)));
+                using (WebClient client = new WebClient())
+                    return Image.FromStream(new MemoryStream(client.DownloadData(this.SmallUri)));
             }
         }
 
@@ -47,7 +48,8 @@ namespace Clitch.Twitch
         {
             get
             {
-                return Image.FromStream(new MemoryStream((new WebClient()).DownloadData(this.MediumUri)));
+                using (WebClient client = new WebClient())
+                    return Image.FromStream(new MemoryStream(client.DownloadData(this.MediumUri)));
             }
         }
 
@@ -55,13 +57,15 @@ namespace Clitch.Twitch
         {
             get
             {
-                return Image.FromStream(new MemoryStream((new WebClient()).DownloadData(this.LargeUri)));
+                using (WebClient client = new WebClient())
+                    return Image.FromStream(new MemoryStream(client.DownloadData(this.LargeUri)));
             }
         }
 
         public Image GetCustomSize(uint width, uint height)
         {
-            return Image.FromStream(new MemoryStream((new WebClient()).DownloadData(this.GetCustomSizeUri(width, height))));
+            using (WebClient client = new WebClient())
+                return Image.FromStream(new MemoryStream(client.DownloadData(this.GetCustomSizeUri(width, height))));
         }
     }
 }
