@@ -73,6 +73,7 @@ namespace Clitch.Livestreamer
             standardError.Close();
 
             process.WaitForExit();
+            process.Dispose();
 
             // The output is expected to be the file name followed by the version. This throws if
             // what remains does not parse as a Version.
