@@ -6,7 +6,7 @@
 # Clitch of this installation runs, or an Updater that will restart it. Needs an X display (Xvfb here).
 set -eu
 stubs=$(cd "$(dirname "$0")" && pwd)
-out=${CLITCH_DIR:-$stubs/../001_Clitch/bin/Debug/net48}
+out=${CLITCH_DIR:-$stubs/../Clitch/bin/Debug/net48}
 api=http://127.0.0.1:8090/
 python3 "$stubs/twitch-api/server.py" 8090 >/dev/null &
 trap "while pgrep -f \"\$PWD/Clitch.exe\" >/dev/null; do sleep 1; done; kill $!" EXIT
