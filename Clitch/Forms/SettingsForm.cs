@@ -14,19 +14,19 @@ namespace Clitch.Forms
     public class SettingsForm : Form
     {
         private IContainer components;
-        private Label StaticLabel1;
+        private Label VersionsTitleLabel;
         private Button UpdateButton;
         private Label VersionsLabel;
         private ComboBox GameBatchSizeBox;
-        private Label StaticLabel5;
+        private Label GameBatchSizeTitleLabel;
         private ComboBox StreamBatchSizeBox;
-        private Label StaticLabel7;
-        private Label StaticLabel6;
-        private Label StaticLabel8;
+        private Label StreamBatchSizeTitleLabel;
+        private Label GameBatchSizeHintLabel;
+        private Label StreamBatchSizeHintLabel;
         private ComboBox DefaultQualityBox;
-        private Label StaticLabel3;
-        private Label StaticLabel4;
-        private Label StaticLabel2;
+        private Label DefaultQualityTitleLabel;
+        private Label DefaultQualityHintLabel;
+        private Label UpdatesTitleLabel;
         private CheckBox StartupUpdateCheckbox;
 
         public SettingsForm()
@@ -144,31 +144,31 @@ namespace Clitch.Forms
 
         private void InitializeComponent()
         {
-            this.StaticLabel1 = new System.Windows.Forms.Label();
+            this.VersionsTitleLabel = new System.Windows.Forms.Label();
             this.UpdateButton = new System.Windows.Forms.Button();
             this.VersionsLabel = new System.Windows.Forms.Label();
             this.GameBatchSizeBox = new System.Windows.Forms.ComboBox();
-            this.StaticLabel5 = new System.Windows.Forms.Label();
+            this.GameBatchSizeTitleLabel = new System.Windows.Forms.Label();
             this.StreamBatchSizeBox = new System.Windows.Forms.ComboBox();
-            this.StaticLabel7 = new System.Windows.Forms.Label();
-            this.StaticLabel6 = new System.Windows.Forms.Label();
-            this.StaticLabel8 = new System.Windows.Forms.Label();
+            this.StreamBatchSizeTitleLabel = new System.Windows.Forms.Label();
+            this.GameBatchSizeHintLabel = new System.Windows.Forms.Label();
+            this.StreamBatchSizeHintLabel = new System.Windows.Forms.Label();
             this.DefaultQualityBox = new System.Windows.Forms.ComboBox();
-            this.StaticLabel3 = new System.Windows.Forms.Label();
-            this.StaticLabel4 = new System.Windows.Forms.Label();
-            this.StaticLabel2 = new System.Windows.Forms.Label();
+            this.DefaultQualityTitleLabel = new System.Windows.Forms.Label();
+            this.DefaultQualityHintLabel = new System.Windows.Forms.Label();
+            this.UpdatesTitleLabel = new System.Windows.Forms.Label();
             this.StartupUpdateCheckbox = new System.Windows.Forms.CheckBox();
             this.SuspendLayout();
             // 
-            // StaticLabel1
+            // VersionsTitleLabel
             // 
-            this.StaticLabel1.AutoSize = true;
-            this.StaticLabel1.Font = new System.Drawing.Font("Microsoft Sans Serif", 8.25F, System.Drawing.FontStyle.Bold, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
-            this.StaticLabel1.Location = new System.Drawing.Point(12, 17);
-            this.StaticLabel1.Name = "StaticLabel1";
-            this.StaticLabel1.Size = new System.Drawing.Size(59, 13);
-            this.StaticLabel1.TabIndex = 4;
-            this.StaticLabel1.Text = "Versions:";
+            this.VersionsTitleLabel.AutoSize = true;
+            this.VersionsTitleLabel.Font = new System.Drawing.Font("Microsoft Sans Serif", 8.25F, System.Drawing.FontStyle.Bold, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
+            this.VersionsTitleLabel.Location = new System.Drawing.Point(12, 17);
+            this.VersionsTitleLabel.Name = "VersionsTitleLabel";
+            this.VersionsTitleLabel.Size = new System.Drawing.Size(59, 13);
+            this.VersionsTitleLabel.TabIndex = 4;
+            this.VersionsTitleLabel.Text = "Versions:";
             // 
             // UpdateButton
             // 
@@ -198,15 +198,15 @@ namespace Clitch.Forms
             this.GameBatchSizeBox.TabIndex = 7;
             this.GameBatchSizeBox.SelectionChangeCommitted += new System.EventHandler(this.GameBatchSizeBox_SelectionChangeCommitted);
             // 
-            // StaticLabel5
+            // GameBatchSizeTitleLabel
             // 
-            this.StaticLabel5.AutoSize = true;
-            this.StaticLabel5.Font = new System.Drawing.Font("Microsoft Sans Serif", 8.25F, System.Drawing.FontStyle.Bold, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
-            this.StaticLabel5.Location = new System.Drawing.Point(12, 98);
-            this.StaticLabel5.Name = "StaticLabel5";
-            this.StaticLabel5.Size = new System.Drawing.Size(105, 13);
-            this.StaticLabel5.TabIndex = 8;
-            this.StaticLabel5.Text = "Game batch size:";
+            this.GameBatchSizeTitleLabel.AutoSize = true;
+            this.GameBatchSizeTitleLabel.Font = new System.Drawing.Font("Microsoft Sans Serif", 8.25F, System.Drawing.FontStyle.Bold, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
+            this.GameBatchSizeTitleLabel.Location = new System.Drawing.Point(12, 98);
+            this.GameBatchSizeTitleLabel.Name = "GameBatchSizeTitleLabel";
+            this.GameBatchSizeTitleLabel.Size = new System.Drawing.Size(105, 13);
+            this.GameBatchSizeTitleLabel.TabIndex = 8;
+            this.GameBatchSizeTitleLabel.Text = "Game batch size:";
             // 
             // StreamBatchSizeBox
             // 
@@ -218,33 +218,33 @@ namespace Clitch.Forms
             this.StreamBatchSizeBox.TabIndex = 9;
             this.StreamBatchSizeBox.SelectionChangeCommitted += new System.EventHandler(this.StreamBatchSizeBox_SelectionChangeCommitted);
             // 
-            // StaticLabel7
+            // StreamBatchSizeTitleLabel
             // 
-            this.StaticLabel7.AutoSize = true;
-            this.StaticLabel7.Font = new System.Drawing.Font("Microsoft Sans Serif", 8.25F, System.Drawing.FontStyle.Bold, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
-            this.StaticLabel7.Location = new System.Drawing.Point(12, 125);
-            this.StaticLabel7.Name = "StaticLabel7";
-            this.StaticLabel7.Size = new System.Drawing.Size(112, 13);
-            this.StaticLabel7.TabIndex = 10;
-            this.StaticLabel7.Text = "Stream batch size:";
+            this.StreamBatchSizeTitleLabel.AutoSize = true;
+            this.StreamBatchSizeTitleLabel.Font = new System.Drawing.Font("Microsoft Sans Serif", 8.25F, System.Drawing.FontStyle.Bold, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
+            this.StreamBatchSizeTitleLabel.Location = new System.Drawing.Point(12, 125);
+            this.StreamBatchSizeTitleLabel.Name = "StreamBatchSizeTitleLabel";
+            this.StreamBatchSizeTitleLabel.Size = new System.Drawing.Size(112, 13);
+            this.StreamBatchSizeTitleLabel.TabIndex = 10;
+            this.StreamBatchSizeTitleLabel.Text = "Stream batch size:";
             // 
-            // StaticLabel6
+            // GameBatchSizeHintLabel
             // 
-            this.StaticLabel6.AutoSize = true;
-            this.StaticLabel6.Location = new System.Drawing.Point(326, 98);
-            this.StaticLabel6.Name = "StaticLabel6";
-            this.StaticLabel6.Size = new System.Drawing.Size(246, 13);
-            this.StaticLabel6.TabIndex = 11;
-            this.StaticLabel6.Text = "(Determines how many games are loaded at once.)";
+            this.GameBatchSizeHintLabel.AutoSize = true;
+            this.GameBatchSizeHintLabel.Location = new System.Drawing.Point(326, 98);
+            this.GameBatchSizeHintLabel.Name = "GameBatchSizeHintLabel";
+            this.GameBatchSizeHintLabel.Size = new System.Drawing.Size(246, 13);
+            this.GameBatchSizeHintLabel.TabIndex = 11;
+            this.GameBatchSizeHintLabel.Text = "(Determines how many games are loaded at once.)";
             // 
-            // StaticLabel8
+            // StreamBatchSizeHintLabel
             // 
-            this.StaticLabel8.AutoSize = true;
-            this.StaticLabel8.Location = new System.Drawing.Point(321, 125);
-            this.StaticLabel8.Name = "StaticLabel8";
-            this.StaticLabel8.Size = new System.Drawing.Size(251, 13);
-            this.StaticLabel8.TabIndex = 12;
-            this.StaticLabel8.Text = "(Determines how many streams are loaded at once.)";
+            this.StreamBatchSizeHintLabel.AutoSize = true;
+            this.StreamBatchSizeHintLabel.Location = new System.Drawing.Point(321, 125);
+            this.StreamBatchSizeHintLabel.Name = "StreamBatchSizeHintLabel";
+            this.StreamBatchSizeHintLabel.Size = new System.Drawing.Size(251, 13);
+            this.StreamBatchSizeHintLabel.TabIndex = 12;
+            this.StreamBatchSizeHintLabel.Text = "(Determines how many streams are loaded at once.)";
             // 
             // DefaultQualityBox
             // 
@@ -265,34 +265,34 @@ namespace Clitch.Forms
             this.DefaultQualityBox.TabIndex = 13;
             this.DefaultQualityBox.SelectionChangeCommitted += new System.EventHandler(this.DefaultQualityBox_SelectionChangeCommitted);
             // 
-            // StaticLabel3
+            // DefaultQualityTitleLabel
             // 
-            this.StaticLabel3.AutoSize = true;
-            this.StaticLabel3.Font = new System.Drawing.Font("Microsoft Sans Serif", 8.25F, System.Drawing.FontStyle.Bold, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
-            this.StaticLabel3.Location = new System.Drawing.Point(12, 71);
-            this.StaticLabel3.Name = "StaticLabel3";
-            this.StaticLabel3.Size = new System.Drawing.Size(93, 13);
-            this.StaticLabel3.TabIndex = 14;
-            this.StaticLabel3.Text = "Default quality:";
+            this.DefaultQualityTitleLabel.AutoSize = true;
+            this.DefaultQualityTitleLabel.Font = new System.Drawing.Font("Microsoft Sans Serif", 8.25F, System.Drawing.FontStyle.Bold, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
+            this.DefaultQualityTitleLabel.Location = new System.Drawing.Point(12, 71);
+            this.DefaultQualityTitleLabel.Name = "DefaultQualityTitleLabel";
+            this.DefaultQualityTitleLabel.Size = new System.Drawing.Size(93, 13);
+            this.DefaultQualityTitleLabel.TabIndex = 14;
+            this.DefaultQualityTitleLabel.Text = "Default quality:";
             // 
-            // StaticLabel4
+            // DefaultQualityHintLabel
             // 
-            this.StaticLabel4.AutoSize = true;
-            this.StaticLabel4.Location = new System.Drawing.Point(306, 71);
-            this.StaticLabel4.Name = "StaticLabel4";
-            this.StaticLabel4.Size = new System.Drawing.Size(266, 13);
-            this.StaticLabel4.TabIndex = 15;
-            this.StaticLabel4.Text = "(Will be preselected in a stream detail view if available.)";
+            this.DefaultQualityHintLabel.AutoSize = true;
+            this.DefaultQualityHintLabel.Location = new System.Drawing.Point(306, 71);
+            this.DefaultQualityHintLabel.Name = "DefaultQualityHintLabel";
+            this.DefaultQualityHintLabel.Size = new System.Drawing.Size(266, 13);
+            this.DefaultQualityHintLabel.TabIndex = 15;
+            this.DefaultQualityHintLabel.Text = "(Will be preselected in a stream detail view if available.)";
             // 
-            // StaticLabel2
+            // UpdatesTitleLabel
             // 
-            this.StaticLabel2.AutoSize = true;
-            this.StaticLabel2.Font = new System.Drawing.Font("Microsoft Sans Serif", 8.25F, System.Drawing.FontStyle.Bold, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
-            this.StaticLabel2.Location = new System.Drawing.Point(12, 44);
-            this.StaticLabel2.Name = "StaticLabel2";
-            this.StaticLabel2.Size = new System.Drawing.Size(58, 13);
-            this.StaticLabel2.TabIndex = 16;
-            this.StaticLabel2.Text = "Updates:";
+            this.UpdatesTitleLabel.AutoSize = true;
+            this.UpdatesTitleLabel.Font = new System.Drawing.Font("Microsoft Sans Serif", 8.25F, System.Drawing.FontStyle.Bold, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
+            this.UpdatesTitleLabel.Location = new System.Drawing.Point(12, 44);
+            this.UpdatesTitleLabel.Name = "UpdatesTitleLabel";
+            this.UpdatesTitleLabel.Size = new System.Drawing.Size(58, 13);
+            this.UpdatesTitleLabel.TabIndex = 16;
+            this.UpdatesTitleLabel.Text = "Updates:";
             // 
             // StartupUpdateCheckbox
             // 
@@ -311,19 +311,19 @@ namespace Clitch.Forms
             this.BackColor = System.Drawing.Color.White;
             this.ClientSize = new System.Drawing.Size(584, 161);
             this.Controls.Add(this.StartupUpdateCheckbox);
-            this.Controls.Add(this.StaticLabel2);
-            this.Controls.Add(this.StaticLabel4);
-            this.Controls.Add(this.StaticLabel3);
+            this.Controls.Add(this.UpdatesTitleLabel);
+            this.Controls.Add(this.DefaultQualityHintLabel);
+            this.Controls.Add(this.DefaultQualityTitleLabel);
             this.Controls.Add(this.DefaultQualityBox);
-            this.Controls.Add(this.StaticLabel8);
-            this.Controls.Add(this.StaticLabel6);
-            this.Controls.Add(this.StaticLabel7);
+            this.Controls.Add(this.StreamBatchSizeHintLabel);
+            this.Controls.Add(this.GameBatchSizeHintLabel);
+            this.Controls.Add(this.StreamBatchSizeTitleLabel);
             this.Controls.Add(this.StreamBatchSizeBox);
-            this.Controls.Add(this.StaticLabel5);
+            this.Controls.Add(this.GameBatchSizeTitleLabel);
             this.Controls.Add(this.GameBatchSizeBox);
             this.Controls.Add(this.VersionsLabel);
             this.Controls.Add(this.UpdateButton);
-            this.Controls.Add(this.StaticLabel1);
+            this.Controls.Add(this.VersionsTitleLabel);
             this.FormBorderStyle = System.Windows.Forms.FormBorderStyle.FixedDialog;
             this.MaximizeBox = false;
             this.MinimizeBox = false;
