@@ -51,7 +51,7 @@ namespace Clitch.Controls
 
             PictureBox logoBox = new PictureBox();
             logoBox.Size = new Size(50, 50);
-            logoBox.Image = new Bitmap(stream.ChannelInfo.Logo, new Size(50, 50));
+            logoBox.Image = new Bitmap(stream.ChannelInfo.Logo, logoBox.Size);
             logoBox.Location = new Point(10, 15);
             this.ChannelGroupBox.Controls.Add(logoBox);
 
