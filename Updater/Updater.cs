@@ -67,9 +67,9 @@ namespace Updater
         {
             XmlSerializer Serializer = new XmlSerializer(typeof(VersionInfo));
             using (WebClient Client = new WebClient())
-            using (TextReader Read = new StringReader(Client.DownloadString(FileListUri)))
+            using (TextReader Reader = new StringReader(Client.DownloadString(FileListUri)))
             {
-                RemoteInfo = (VersionInfo)Serializer.Deserialize(Read);
+                RemoteInfo = (VersionInfo)Serializer.Deserialize(Reader);
             }
 
             return new Version(RemoteInfo.LatestVersion);
