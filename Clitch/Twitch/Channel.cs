@@ -1,8 +1,6 @@
 using Newtonsoft.Json;
 using System;
 using System.Drawing;
-using System.IO;
-using System.Net;
 
 namespace Clitch.Twitch
 {
@@ -55,7 +53,7 @@ namespace Clitch.Twitch
         {
             get
             {
-                return Image.FromStream(new MemoryStream((new WebClient()).DownloadData(this.LogoUri)));
+                return Utils.Utils.DownloadImage(this.LogoUri);
             }
         }
     }

@@ -1,8 +1,6 @@
 using Newtonsoft.Json;
 using System;
 using System.Drawing;
-using System.IO;
-using System.Net;
 
 namespace Clitch.Twitch
 {
@@ -39,8 +37,7 @@ namespace Clitch.Twitch
         {
             get
             {
-                using (WebClient client = new WebClient())
-                    return Image.FromStream(new MemoryStream(client.DownloadData(this.SmallUri)));
+                return Utils.Utils.DownloadImage(this.SmallUri);
             }
         }
 
@@ -48,8 +45,7 @@ namespace Clitch.Twitch
         {
             get
             {
-                using (WebClient client = new WebClient())
-                    return Image.FromStream(new MemoryStream(client.DownloadData(this.MediumUri)));
+                return Utils.Utils.DownloadImage(this.MediumUri);
             }
         }
 
@@ -57,15 +53,13 @@ namespace Clitch.Twitch
         {
             get
             {
-                using (WebClient client = new WebClient())
-                    return Image.FromStream(new MemoryStream(client.DownloadData(this.LargeUri)));
+                return Utils.Utils.DownloadImage(this.LargeUri);
             }
         }
 
         public Image GetCustomSize(uint width, uint height)
         {
-            using (WebClient client = new WebClient())
-                return Image.FromStream(new MemoryStream(client.DownloadData(this.GetCustomSizeUri(width, height))));
+            return Utils.Utils.DownloadImage(this.GetCustomSizeUri(width, height));
         }
     }
 }

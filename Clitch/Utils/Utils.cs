@@ -1,6 +1,8 @@
 using Clitch.Properties;
 using System;
 using System.Collections.Generic;
+using System.Drawing;
+using System.IO;
 using System.Net;
 using System.Runtime.InteropServices;
 using System.Text;
@@ -28,6 +30,16 @@ namespace Clitch.Utils
                 byte[] data = client.DownloadData(new Uri(new Uri(Settings.Default.TwitchApiUri), uri.PathAndQuery));
                 return Encoding.UTF8.GetString(data);
             }
+        }
+
+        /// <summary>
+        /// Downloads one image from its full address, which, unlike DownloadEncodedString, is
+        /// taken as it is. A WebException is left to the caller.
+        /// </summary>
+        public static Image DownloadImage(Uri uri)
+        {
+            using (WebClient client = new WebClient())
+                return Image.FromStream(new MemoryStream(client.DownloadData(uri)));
         }
 
         /// <summary>
