@@ -238,15 +238,11 @@ namespace Clitch.Forms
         {
             // Panels whose Name is already present are dropped, so streams repeated between
             // batches do not appear twice.
-            foreach (var stream in e.Result.ToList())
+            e.Result.RemoveAll(stream => StreamContainer.Controls.ContainsKey(stream.Name));
+            foreach (var stream in e.Result)
             {
-                if (!StreamContainer.Controls.ContainsKey(stream.Name))
-                {
-                    stream.Click += StreamPanel_Click;
-                    stream.MouseEnter += StreamPanel_MouseEnter;
-                }
-                else
-                    e.Result.Remove(stream);
+                stream.Click += StreamPanel_Click;
+                stream.MouseEnter += StreamPanel_MouseEnter;
             }
 
             ShowStreams(e.Result);
